@@ -109,7 +109,7 @@ namespace Fenmeren.MessageFormat.Helpers
                 {
                     // Remove insignificant zeroes.
                     po.t = po.f.Substring(0, po.f.Length - wEnd);
-                    po.w = po.t.Length;
+                    po.w = po.t.Length == 0 ? 0 : po.v - wEnd;
                 }
             }
             else
@@ -153,7 +153,7 @@ namespace Fenmeren.MessageFormat.Helpers
         public int v;
 
         /// <summary>
-        /// he number of visible fraction digits in n, without trailing zeros. w = count of t
+        /// he number of visible fraction digits in n, without trailing zeros.
         /// </summary>
         public int w;
 
