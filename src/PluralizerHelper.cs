@@ -75,16 +75,18 @@ namespace Fenmeren.MessageFormat.Helpers
             if (decSepIndex >= 0)
             {
                 int rStart = decSepIndex + decSep.Length;
-                // v counts every character after the separator, so "1.50" gives v = 2.
-                po.v = valS.Length - rStart;
+                int rEnd = expOffset >= 0 ? expOffset : valS.Length;
+                // v counts every character between the separator and any exponent, so "1.50" and
+                // "1.50e3" give v = 2.
+                po.v = rEnd - rStart;
                 
                 // Leading zeros are skipped but the last character is always kept, so "1.05" gives
                 // f = "5" and "1.00" gives f = "0".
-                for (; rStart < valS.Length - 1 && valS[rStart] == '0'; ++rStart)
+                for (; rStart < rEnd - 1 && valS[rStart] == '0'; ++rStart)
                 {
                 }
 
-                po.f = valS.Substring(rStart); // all the fecimal digits, including insignificant zeros (.0-like)
+                po.f = valS.Substring(rStart, rEnd - rStart); // all the fecimal digits, including insignificant zeros (.0-like)
 
                 // Get the insignificant zeros
                 int wEnd = 0;
