@@ -58,10 +58,7 @@ namespace Fenmeren.MessageFormat.Helpers
                 // Everything after the first 'e' or 'E' is read as the exponent. If it is not an
                 // integer, e stays 0; "1e3" gives e = 3.
                 string exp = valS.Substring(expOffset + 1);
-                int tmp;
-                int.TryParse(exp, NumberStyles.Any, po.culture, out tmp);
-
-                po.e = tmp;
+                int.TryParse(exp, NumberStyles.Any, po.culture, out po.e);
             }
 
             // originalNumber keeps the unshifted value, while n and i hold value minus offset;
