@@ -19,24 +19,24 @@ namespace Fenmeren.MessageFormat.Helpers
 
             int decSepIndex = -1;
 
-            double din;
+            double parsed;
 
             // Three cultures are tried in turn: the locale's own, the invariant, then the current.
             // The one that parses becomes po.culture and supplies the separator that fraction
             // digits are counted from. Unparseable text gives n = 0.
-            if (double.TryParse(valS, NumberStyles.Float, po.culture, out din))
+            if (double.TryParse(valS, NumberStyles.Float, po.culture, out parsed))
             {
                 // Use the current culture's decimal separator.
                 decSepIndex = valS.IndexOf(decSep);
             }
-            else if (double.TryParse(valS, NumberStyles.Float, CultureInfo.InvariantCulture, out din))
+            else if (double.TryParse(valS, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed))
             {
                 // The value was non-compliant, so we will try intepreting a decimal separator as dot.
                 po.culture = CultureInfo.InvariantCulture;
                 decSep = po.culture.NumberFormat.NumberDecimalSeparator;
                 decSepIndex = valS.IndexOf(decSep); // should be .
             }
-            else if (double.TryParse(valS, NumberStyles.Float, CultureInfo.CurrentCulture, out din))
+            else if (double.TryParse(valS, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed))
             {
                 // The value was non-compliant, so we will try intepreting the decimal separator as the current culture's decimal separator.
                 po.culture = CultureInfo.CurrentCulture;
@@ -45,19 +45,19 @@ namespace Fenmeren.MessageFormat.Helpers
             }
             else
             {
-                din = 0;
+                parsed = 0;
             }
 
-            po.n = din;
+            po.n = parsed;
 
             // Compute exponents.
-            int expOffset = valS.IndexOf("e", StringComparison.OrdinalIgnoreCase);
+            int expIndex = valS.IndexOf("e", StringComparison.OrdinalIgnoreCase);
 
-            if (expOffset >= 0)
+            if (expIndex >= 0)
             {
                 // Everything after the first 'e' or 'E' is read as the exponent. If it is not an
                 // integer, e stays 0; "1e3" gives e = 3.
-                string exp = valS.Substring(expOffset + 1);
+                string exp = valS.Substring(expIndex + 1);
                 int.TryParse(exp, NumberStyles.Any, po.culture, out po.e);
             }
 
@@ -72,7 +72,7 @@ namespace Fenmeren.MessageFormat.Helpers
             if (decSepIndex >= 0)
             {
                 int rStart = decSepIndex + decSep.Length;
-                int rEnd = expOffset >= 0 ? expOffset : valS.Length;
+                int rEnd = expIndex >= 0 ? expIndex : valS.Length;
                 // v counts every character between the separator and any exponent, so "1.50" and
                 // "1.50e3" give v = 2.
                 po.v = rEnd - rStart;
@@ -86,7 +86,7 @@ namespace Fenmeren.MessageFormat.Helpers
                 po.f = valS.Substring(rStart, rEnd - rStart); // all the fecimal digits, including insignificant zeros (.0-like)
 
                 // Get the insignificant zeros
-                int wEnd = 0;
+                int trailingZeros = 0;
 
                 // Counts trailing zeros of f; "1.50" gives f = "50", t = "5", w = 1.
                 for (int i = po.f.Length - 1; i >= 0; i--)
@@ -96,10 +96,10 @@ namespace Fenmeren.MessageFormat.Helpers
                         break;
                     }
 
-                    wEnd++;
+                    trailingZeros++;
                 }
 
-                if (wEnd == 0)
+                if (trailingZeros == 0)
                 {
                     po.t = po.f;
                     po.w = po.v;
@@ -107,8 +107,8 @@ namespace Fenmeren.MessageFormat.Helpers
                 else
                 {
                     // Remove insignificant zeroes.
-                    po.t = po.f.Substring(0, po.f.Length - wEnd);
-                    po.w = po.t.Length == 0 ? 0 : po.v - wEnd;
+                    po.t = po.f.Substring(0, po.f.Length - trailingZeros);
+                    po.w = po.t.Length == 0 ? 0 : po.v - trailingZeros;
                 }
             }
             else
