@@ -26,7 +26,7 @@ namespace Fenmeren.MessageFormat.Helpers
             // digits are counted from. Unparseable text gives n = 0.
             if (double.TryParse(valS, NumberStyles.Float, po.culture, out parsed))
             {
-                // Use the current culture's decimal separator.
+                // Use the locale culture's decimal separator.
                 decSepIndex = valS.IndexOf(decSep);
             }
             else if (double.TryParse(valS, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed))
@@ -83,7 +83,7 @@ namespace Fenmeren.MessageFormat.Helpers
                 {
                 }
 
-                po.f = valS.Substring(rStart, rEnd - rStart); // all the fecimal digits, including insignificant zeros (.0-like)
+                po.f = valS.Substring(rStart, rEnd - rStart); // all the decimal digits, including insignificant zeros (.0-like)
 
                 // Get the insignificant zeros
                 int trailingZeros = 0;
@@ -152,7 +152,7 @@ namespace Fenmeren.MessageFormat.Helpers
         public int v;
 
         /// <summary>
-        /// he number of visible fraction digits in n, without trailing zeros.
+        /// the number of visible fraction digits in n, without trailing zeros.
         /// </summary>
         public int w;
 
@@ -162,7 +162,7 @@ namespace Fenmeren.MessageFormat.Helpers
         public string f;
 
         /// <summary>
-        /// he visible fraction digits in n, without trailing zeros.
+        /// the visible fraction digits in n, without trailing zeros.
         /// </summary>
         public string t;
 
